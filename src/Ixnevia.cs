@@ -253,6 +253,28 @@ namespace LorriFen
            m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
        }
 
+       ~_ITSWapperEvents_EventProvider ()
+       {
+           try
+           {
+               lock (this)
+               {
+                   if (m_ConnectionPoint != null)
+                   {
+                       foreach (_ITSWapperEvents_SinkHelper helper in m_aEventSinkHelpers)
+                       {
+                           m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                       }
+                       Marshal.ReleaseComObject(m_ConnectionPoint);
+                       m_ConnectionPoint = null;
+                       m_aEventSinkHelpers = null;
+                   }
+               }
+           }
+           catch (Exception)
+           {
+           }
+       }
 
        public void Dispose ()
        {

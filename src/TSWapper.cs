@@ -33,4 +33,10 @@ namespace LorriFen
         [MethodImpl(MethodImplOptions.InternalCall), DispId(11)]
         uint RunClient([In] bool inGame);
     }
+
+    [Guid("EBABE429-FE8E-4E35-97CF-9D3ED707696A"), CoClass(typeof(TSWapperClass))]
+    [ComImport]
+    public interface TSWapper : ITSWapper, _ITSWapperEvents_Event
+    {
+    }
 }

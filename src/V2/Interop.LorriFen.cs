@@ -69,6 +69,28 @@ namespace LorriFen
         [DispId(11)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern uint RunClient([In] bool inGame);
+
+        public virtual extern event _ITSWapperEvents_OnConnectedToClientEventHandler OnConnectedToClient;
+
+        public virtual extern event _ITSWapperEvents_OnServerDisconnectedEventHandler OnServerDisconnected;
+
+        public virtual extern event _ITSWapperEvents_OnServerConnectedEventHandler OnServerConnected;
+
+        public virtual extern event _ITSWapperEvents_OnClientMoveEventEventHandler OnClientMoveEvent;
+
+        public virtual extern event _ITSWapperEvents_OnTalkStatusChangeEventEventHandler OnTalkStatusChangeEvent;
+
+        public virtual extern event _ITSWapperEvents_OnClientUpdatedEventHandler OnClientUpdated;
+
+        public virtual extern event _ITSWapperEvents_OnChannelClientListEventHandler OnChannelClientList;
+
+        public virtual extern event _ITSWapperEvents_OnRequestServerInfoEventHandler OnRequestServerInfo;
+
+        public virtual extern event _ITSWapperEvents_OnTextMessageEventEventHandler OnTextMessageEvent;
+
+        public virtual extern event _ITSWapperEvents_OnTSConnectionLostEventHandler OnTSConnectionLost;
+
+        public virtual extern event _ITSWapperEvents_OnClientPokeEventEventHandler OnClientPokeEvent;
     }
 
     [ComImport]
@@ -143,6 +165,40 @@ namespace LorriFen
             [In] ulong fromClientId,
             [In] [MarshalAs(UnmanagedType.BStr)] string pokerName,
             [In] [MarshalAs(UnmanagedType.BStr)] string message);
+    }
+
+    [ComEventInterface(typeof(_ITSWapperEvents), typeof(_ITSWapperEvents_EventProvider))]
+    public interface _ITSWapperEvents_Event
+    {
+        event _ITSWapperEvents_OnConnectedToClientEventHandler OnConnectedToClient;
+        event _ITSWapperEvents_OnServerDisconnectedEventHandler OnServerDisconnected;
+        event _ITSWapperEvents_OnServerConnectedEventHandler OnServerConnected;
+        event _ITSWapperEvents_OnClientMoveEventEventHandler OnClientMoveEvent;
+        event _ITSWapperEvents_OnTalkStatusChangeEventEventHandler OnTalkStatusChangeEvent;
+        event _ITSWapperEvents_OnClientUpdatedEventHandler OnClientUpdated;
+        event _ITSWapperEvents_OnChannelClientListEventHandler OnChannelClientList;
+        event _ITSWapperEvents_OnRequestServerInfoEventHandler OnRequestServerInfo;
+        event _ITSWapperEvents_OnTextMessageEventEventHandler OnTextMessageEvent;
+        event _ITSWapperEvents_OnTSConnectionLostEventHandler OnTSConnectionLost;
+        event _ITSWapperEvents_OnClientPokeEventEventHandler OnClientPokeEvent;
+    }
+
+    [ComImport]
+    [Guid("05CFC9C3-E380-404F-AA59-D0D6A10BA220")]
+    public interface TSServerInfo
+    {
+    }
+
+    [ComImport]
+    [Guid("657C1135-FAED-42D7-A37C-866203E46E9B")]
+    public interface TSClientInfo
+    {
+    }
+
+    [ComImport]
+    [Guid("C03EA64D-9F69-470A-BF4E-A99F1D5FE496")]
+    public interface ClientListResult
+    {
     }
     [ComVisible(false)]
 public delegate void _ITSWapperEvents_OnChannelClientListEventHandler([In] [MarshalAs(UnmanagedType.Interface)] ClientListResult clientList);

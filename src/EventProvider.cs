@@ -41,9 +41,9 @@ namespace LorriFen
            m_OnClientPokeEventDelegate = null;
        }
 
-       public void OnConnectedToClient(bool as_booo, ulong argClientID, string argstrClientName)
+       public void OnConnectedToClient(bool argbSuccess, ulong argError, string argstrErrorMsg)
        {
-           if (m_OnConnectedToClientDelegate != null) m_OnConnectedToClientDelegate(as_booo, argClientID, argstrClientName);
+           if (m_OnConnectedToClientDelegate != null) m_OnConnectedToClientDelegate(argbSuccess, argError, argstrErrorMsg);
            return;
        }
 
@@ -62,16 +62,16 @@ namespace LorriFen
        }
 
            
-       public void OnClientMoveEvent(ulong argId, ulong argNewChannelId, ulong argOldChannelId, ulong argInvokerId, string argstrInvokerName, string argstrInvokerUUID)
+       public void OnClientMoveEvent(ulong argServerId, ulong argClientId, ulong argOldChannelId, ulong argNewChannelId, string argstrClientName, string argstrMessage)
        {
-           if (m_OnClientMoveEventDelegate != null) m_OnClientMoveEventDelegate(argId, argNewChannelId, argOldChannelId, argInvokerId, argstrInvokerName, argstrInvokerUUID);
+           if (m_OnClientMoveEventDelegate != null) m_OnClientMoveEventDelegate(argServerId, argClientId, argOldChannelId, argNewChannelId, argstrClientName, argstrMessage);
            return;
        }
 
            
-       public void OnTalkStatusChangeEvent(ulong argClientID, ulong argStatus, bool argbIsReceivedWhisper, bool argbIsMuted)
+       public void OnTalkStatusChangeEvent(ulong argServerId, ulong argClientId, bool argbIsTalking, bool argbIsWhisper)
        {
-           if (m_OnTalkStatusChangeEventDelegate != null) m_OnTalkStatusChangeEventDelegate(argClientID, argStatus, argbIsReceivedWhisper, argbIsMuted);
+           if (m_OnTalkStatusChangeEventDelegate != null) m_OnTalkStatusChangeEventDelegate(argServerId, argClientId, argbIsTalking, argbIsWhisper);
            return;
        }
 
@@ -111,9 +111,9 @@ namespace LorriFen
        }
 
            
-       public void OnClientPokeEvent(ulong argConnectId, ulong argFromId, string argPokerName, string argPokerUUID)
+       public void OnClientPokeEvent(ulong argConnectId, ulong argFromId, string argPokerName, string argMessage)
        {
-           if (m_OnClientPokeEventDelegate != null) m_OnClientPokeEventDelegate(argConnectId, argFromId, argPokerName, argPokerUUID);
+           if (m_OnClientPokeEventDelegate != null) m_OnClientPokeEventDelegate(argConnectId, argFromId, argPokerName, argMessage);
            return;
        }
    }

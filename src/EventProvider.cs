@@ -131,10 +131,8 @@ namespace LorriFen
        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
        private void Init ()
        {
-           System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-           System.Guid tmp_guid = new System.Guid(new byte[]{(byte)0x73, (byte)0xc5, (byte)0xdb, (byte)0xeb, (byte)0xb2, (byte)0xe9, (byte)0xec, (byte)0x41, (byte)0x86, (byte)0x7d, (byte)0x17, (byte)0x2a, (byte)0xde, (byte)0xbc, (byte)0x95, (byte)0x54});
-           m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out pCP);
-           m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)pCP;
+           System.Guid tmp_guid = typeof(_ITSWapperEvents).GUID;
+           m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out m_ConnectionPoint);
            m_aEventSinkHelpers = new System.Collections.ArrayList();
        }
 
@@ -147,9 +145,7 @@ namespace LorriFen
                    Init();
                }
                _ITSWapperEvents_SinkHelper helper = new _ITSWapperEvents_SinkHelper();
-               int cookie = 0;
-               m_ConnectionPoint.Advise(helper, out cookie);
-               helper.m_dwCookie = cookie;
+               m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                assign(helper);
                m_aEventSinkHelpers.Add(helper);
            }

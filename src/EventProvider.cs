@@ -131,8 +131,10 @@ namespace LorriFen
        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
        private void Init ()
        {
+           System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP;
            System.Guid tmp_guid = typeof(_ITSWapperEvents).GUID;
-           m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out m_ConnectionPoint);
+           m_ConnectionPointContainer.FindConnectionPoint(ref tmp_guid, out pCP);
+           m_ConnectionPoint = pCP;
            m_aEventSinkHelpers = new System.Collections.ArrayList();
        }
 
